@@ -1257,7 +1257,8 @@ public class BattleController : MonoBehaviour
 		{
 			if (child.name == "secretCard")
 			{
-				backCard = child.GetComponent<CardStatus>().battleNum;
+				// The face-down card is the enemy's first card of the round.
+				backCard = enemyHand[0].cardNum;
 			}
 		}
 
@@ -1268,8 +1269,7 @@ public class BattleController : MonoBehaviour
 			bool flag = enemyTalon.Exists(x => x.cardNum == int.Parse(child.name));
 
 			// The face-down card is no longer in the talon but the player cannot see it, so its
-			// number is also shown as still unknown. battleNum is the converted value, so an ace
-			// reads as 11 and a face card as 10.
+			// rank is also shown as still unknown.
 			if (child.name == backCard.ToString())
 			{
 				flag = true;

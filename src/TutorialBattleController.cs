@@ -1305,7 +1305,8 @@ public class TutorialBattleController : MonoBehaviour
         {
             if (child.name == "secretCard")
             {
-                num = child.GetComponent<CardStatus>().battleNum;
+                // The face-down card is the enemy's first card of the round.
+                num = enemyHand[0].cardNum;
             }
         }
 
