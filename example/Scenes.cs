@@ -193,12 +193,13 @@ public static class Scenes
 		Add<Text>("EnemyNameText", new GameObject("ClearText").transform.Also(t => t.SetParent(clear.transform)));
 	}
 
-	// A stage button: locked until its flag says otherwise; a tap shows the enemy's info.
+	// A stage button: a tap shows the enemy's info. A main-floor one is locked until its flag
+	// unlocks it.
 	static void Marker(GameObject stage, MonoBehaviour dc, int id)
 	{
 		stage.AddComponent<Animator>();
 		Button button = stage.AddComponent<Button>();
-		button.interactable = false;
+		button.interactable = stage.GetComponent<StageFlag>() == null;
 		Listen(button, dc, "Infomation", id);
 	}
 

@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		public static string DataPath { get; set; }
 
-		public static float FrameTime = 0.02f;
+		const float FrameTime = 0.02f;
 
 		internal static void Print(string line)
 		{

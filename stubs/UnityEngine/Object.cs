@@ -34,8 +34,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public override string ToString() { return name; }
-
 		// Copies a GameObject with its children and components. Listeners added in code are not
 		// copied; listeners set up as part of the object are, pointing at the copy.
 		public static T Instantiate<T>(T original) where T : Object
@@ -80,8 +78,6 @@ namespace UnityEngine
 		internal bool asset;
 		bool active = true;
 		public Transform transform { get; private set; }
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{

@@ -42,9 +42,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random random = new System.Random();
-
-		public static void InitState(int seed) { random = new System.Random(seed); }
+		static readonly System.Random random = new System.Random();
 
 		// The upper bound is excluded.
 		public static int Range(int minInclusive, int maxExclusive)
