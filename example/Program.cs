@@ -3,8 +3,10 @@
 // prints what changed on screen, every sound and every Debug.Log line.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Program
@@ -35,29 +37,26 @@ public static class Program
 		number = hasNumber ? int.Parse(words[2]) : 0;
 		if (words[0] == "wait")
 		{
-			Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
 			return;
 		}
 		if (words[0] == "scene")
 		{
 			if (words[1].StartsWith("Dungeon")) SceneManagerScript.stageNumber = int.Parse(words[1].Substring(7));
 			else if (hasNumber) SceneManagerScript.selectNumber = number;
-			UnityEngine.SceneManagement.SceneManager.LoadScene(words[1]);
-		}
-		GameObject go = words[0] == "scene" ? null : GameObject.Find(words[words[0] == "click" ? 1 : 0]);
-		if (words[0] == "scene") { }
-		else if (go == null)
-		{
-			Console.WriteLine("No active object is named " + words[words[0] == "click" ? 1 : 0]);
-		}
-		else if (words[0] == "click")
-		{
-			GameObject target = hasNumber && number < go.transform.childCount ? go.transform.GetChild(number).gameObject : go;
-			if (!Host.Click(target)) Console.WriteLine(target.name + " cannot be pressed");
+			SceneManager.LoadScene(words[1]);
 		}
 		else
 		{
-			go.SendMessage(words.Length > 1 ? words[1] : "", hasNumber ? (object)number : null);
+			string name = words[0] == "click" ? words[1] : words[0];
+			GameObject go = GameObject.Find(name);
+			if (go == null) Debug.LogError("No active object is named " + name);
+			else if (words[0] != "click") go.SendMessage(words.Length > 1 ? words[1] : "", hasNumber ? (object)number : null);
+			else
+			{
+				GameObject target = hasNumber && number < go.transform.childCount ? go.transform.GetChild(number).gameObject : go;
+				if (!Host.Click(target)) Console.WriteLine(target.name + " cannot be pressed");
+			}
 		}
 		// A scene that is loaded ends with this frame, and its objects start in the next.
 		Host.Frame();

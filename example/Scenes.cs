@@ -76,8 +76,7 @@ public static class Scenes
 		Set(bc, "betObj", Host.Prefab(new GameObject("BetIcon")));
 		Set(bc, "attackObj", Effect("AttackEffect"));
 		Set(bc, "attackObj2", Effect("AttackEffect2"));
-		Set(bc, "enemyHandArea", new GameObject("EnemyHand").transform);
-		((Transform)Get(bc, "enemyHandArea")).SetParent(root);
+		Set(bc, "enemyHandArea", new GameObject("EnemyHand").transform.Also(t => t.SetParent(root)));
 
 		GameObject total = Hidden("TotalPanel", root);
 		total.AddComponent<Animator>();
