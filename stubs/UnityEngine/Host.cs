@@ -109,7 +109,7 @@ namespace UnityEngine
 		}
 
 		// The parameters set to true: what the animation would show.
-		public static IEnumerable<string> Shown(Animator animator) { return animator.TrueBools; }
+		public static IEnumerable<string> Shown(Animator animator) { return animator.bools.Where(b => b.Value).Select(b => b.Key); }
 
 		public static void Quit()
 		{

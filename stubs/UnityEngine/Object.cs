@@ -38,7 +38,7 @@ namespace UnityEngine
 		// copied; listeners set up as part of the object are, pointing at the copy.
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
+			var source = (GameObject)(Object)original;
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = source.CloneTree(null, map);
 			copy.name = source.name + "(Clone)";
@@ -50,7 +50,7 @@ namespace UnityEngine
 			{
 				copy.AwakeTree();
 			}
-			return original is GameObject ? (T)(object)copy : (T)(object)copy.GetComponent(original.GetType());
+			return (T)(Object)copy;
 		}
 
 		// Takes effect at the end of the frame.

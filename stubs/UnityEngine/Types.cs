@@ -126,14 +126,12 @@ namespace UnityEngine
 	// No animation is played; the parameters that are set are kept.
 	public class Animator : Behaviour
 	{
-		Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		internal Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public RuntimeAnimatorController runtimeAnimatorController;
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 
 		public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
-
-		internal IEnumerable<string> TrueBools { get { return bools.Where(b => b.Value).Select(b => b.Key); } }
 
 		internal override Component CloneFor(GameObject owner)
 		{
