@@ -146,7 +146,7 @@ public static class Scenes
 	static void Dungeon(int floor)
 	{
 		DungeonController dc = Add<DungeonController>("DungeonController", null);
-		Panels(dc, dc.transform);
+		Panels(dc);
 		dc.endDoor = Hidden("EndDoor", dc.transform);
 		dc.jukeBox = Hidden("JukeBox", dc.transform);
 		Button extra = Add<Button>("ExtraButton", dc.transform);
@@ -169,7 +169,7 @@ public static class Scenes
 	static void ExtraDungeon()
 	{
 		ExtraDungeoonController dc = Add<ExtraDungeoonController>("ExtraDungeoonController", null);
-		Panels(dc, dc.transform);
+		Panels(dc);
 		GameObject[] stages = Enumerable.Range(92, 10).Select(id =>
 		{
 			ExtraStageFlag stage = Add<ExtraStageFlag>("Extra" + id, dc.transform);
@@ -181,8 +181,9 @@ public static class Scenes
 	}
 
 	// The enemy info panel and the clear panel that both floor maps have.
-	static void Panels(MonoBehaviour dc, Transform root)
+	static void Panels(MonoBehaviour dc)
 	{
+		Transform root = dc.transform;
 		GameObject info = Hidden("InfoPanel", root);
 		Set(dc, "infoPanel", info);
 		Fill(dc, info.transform, "enemyName", "enemyHP", "enemyBP", "enemyAttack", "enemyDefence", "enemyDeckHP");

@@ -49,9 +49,9 @@ namespace UnityEngine
 			loading = true;
 			try { create(); }
 			finally { loading = false; }
-			foreach (GameObject go in objects.Skip(first).ToList())
+			foreach (GameObject go in objects.Skip(first).Where(o => o.activeInHierarchy).ToList())
 			{
-				if (go.activeInHierarchy) go.AwakeTree();
+				foreach (Component c in go.components.ToList()) Awake(c);
 			}
 		}
 
