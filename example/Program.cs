@@ -71,11 +71,13 @@ public static class Program
 		{
 			var parts = new List<string>();
 			Text text = t.GetComponent<Text>();
-			if (text != null)
+			if (text != null) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
+			Graphic graphic = t.GetComponent<Graphic>();
+			Color c = graphic == null ? Color.white : graphic.color;
+			if (c.r < 1 || c.g < 1 || c.b < 1 || c.a < 1)
 			{
-				parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
-				Color c = text.color;
-				if (c.r < 1 || c.g < 1 || c.b < 1) parts.Add($"(colour {(int)(c.r * 255):X2}{(int)(c.g * 255):X2}{(int)(c.b * 255):X2})");
+				string alpha = c.a < 1 ? $"{Math.Max(0, (int)(c.a * 255)):X2}" : "";
+				parts.Add($"(colour {(int)(c.r * 255):X2}{(int)(c.g * 255):X2}{(int)(c.b * 255):X2}{alpha})");
 			}
 			Button button = t.GetComponent<Button>();
 			if (button != null) parts.Add(button.enabled && button.interactable ? "[can be pressed]" : "[locked]");
@@ -91,11 +93,12 @@ public static class Program
 		Dictionary<GameObject, string> after = Screen();
 		foreach (var shown in after)
 		{
-			// An empty object is told only where it is the outermost one that appears.
+			// An empty object is told only where it is the outermost one that appears, or one the
+			// scene holds hidden for the game to show.
 			string old;
 			Transform parent = shown.Key.transform.parent;
-			bool outermost = parent == null || before.ContainsKey(parent.gameObject);
-			if (!before.TryGetValue(shown.Key, out old) && (shown.Value != "" || outermost)) Console.WriteLine("+ " + Path(shown.Key) + " " + shown.Value);
+			bool told = parent == null || before.ContainsKey(parent.gameObject) || Scenes.BuiltHidden.Contains(shown.Key);
+			if (!before.TryGetValue(shown.Key, out old) && (shown.Value != "" || told)) Console.WriteLine("+ " + Path(shown.Key) + " " + shown.Value);
 			else if (old != null && old != shown.Value) Console.WriteLine("~ " + Path(shown.Key) + " " + shown.Value);
 		}
 		foreach (GameObject gone in before.Keys.Where(g => !after.ContainsKey(g)))

@@ -2,6 +2,7 @@
 // game's own components with their inspector values; a controller's other public fields get a
 // child named after the field, capitalised.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -42,6 +43,7 @@ public static class Scenes
 	static void Build(Scene scene, LoadSceneMode mode)
 	{
 		string name = scene.name;
+		BuiltHidden.Clear();
 		if (name == "Title") Title();
 		else if (name == "TutorialBattle") Battle<TutorialBattleController>(TutorialPlayerRanks, TutorialEnemyRanks);
 		else if (name == "Battle") Battle<BattleController>(Ranks, Ranks);
@@ -213,7 +215,8 @@ public static class Scenes
 		new GameObject("ChangeCardWrap").transform.SetParent(dg.changeArea.transform);
 		dg.cardObj = CardPrefab();
 		Fill(dg, dg.transform, "costText", "hpText", "bpText", "attackText", "defenceText", "inventoryArea", "inventoryLabel", "sortText");
-		dg.sortText.text = Application.systemLanguage == SystemLanguage.Japanese ? "ID順" : "ID";
+		dg.sortText.text = "ID順";
+		dg.sortText.gameObject.AddComponent<TextLocalizer>().englishText = "ID";
 	}
 
 	static void Zukan()
@@ -267,7 +270,6 @@ public static class Scenes
 		{
 			if (names.Length > 0 ? !names.Contains(f.Name) : f.GetValue(owner) != null) continue;
 			if (!typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject)) continue;
-			if (f.Name == "selectObj" || f.Name == "preSelectObj") continue;
 			var go = new GameObject(char.ToUpper(f.Name[0]) + f.Name.Substring(1));
 			go.transform.SetParent(parent);
 			f.SetValue(owner, f.FieldType == typeof(GameObject) ? go
@@ -287,11 +289,15 @@ public static class Scenes
 		return (T)go.AddComponent(typeof(T));
 	}
 
+	// Objects the scene holds hidden, for the game to show: the start tells them when they appear.
+	public static readonly HashSet<GameObject> BuiltHidden = new HashSet<GameObject>();
+
 	static GameObject Hidden(string name, Transform parent)
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent);
 		go.SetActive(false);
+		BuiltHidden.Add(go);
 		return go;
 	}
 

@@ -3,7 +3,7 @@ namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
 	{
-		public static EventSystem current { get; set; } = new EventSystem();
+		public static EventSystem current { get; } = new EventSystem();
 
 		public GameObject currentSelectedGameObject { get; private set; }
 

@@ -15,7 +15,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<Object> destroyQueue = new List<Object>();
+		internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Pending> invokes = new List<Pending>();
 		internal static bool loading;
@@ -136,14 +136,8 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			foreach (Object o in destroyQueue.ToList())
+			foreach (GameObject go in destroyQueue.ToList())
 			{
-				GameObject go = o as GameObject;
-				if (go is null)
-				{
-					o.destroyed = true;
-					continue;
-				}
 				go.transform.SetParent(null);
 				foreach (GameObject g in go.Tree().ToList()) MarkDestroyed(g);
 			}

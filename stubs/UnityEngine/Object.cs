@@ -28,8 +28,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public static implicit operator bool(Object o) { return !(o == null); }
-
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 
 		public override int GetHashCode() { return base.GetHashCode(); }
@@ -54,7 +52,7 @@ namespace UnityEngine
 		}
 
 		// Takes effect at the end of the frame.
-		public static void Destroy(Object obj)
+		public static void Destroy(GameObject obj)
 		{
 			if (!(obj is null)) Host.destroyQueue.Add(obj);
 		}
@@ -119,8 +117,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 
 		public T[] GetComponentsInChildren<T>()
 		{
@@ -272,11 +268,7 @@ namespace UnityEngine
 		Transform parentTransform;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent
-		{
-			get { return parentTransform; }
-			set { SetParent(value); }
-		}
+		public Transform parent { get { return parentTransform; } }
 
 		public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
 
