@@ -39,6 +39,13 @@ public class BattleTests : Game
 	[Fact]
 	public void J8_ARoundIsLostThenTheNextWinsAndEnemy14DropsItsCard()
 	{
+		// The talons built at battle start: the player's deck and monster 14's, ranks 1-13 each.
+		Run("scene Battle 14");
+		bc = Find<BattleController>("BattleController");
+		Assert.Equal(Enumerable.Range(0, 13), bc.playerTalon.Select(c => c.cardID).OrderBy(i => i));
+		Assert.Equal(Enumerable.Repeat(14, 13), bc.enemyTalon.Select(c => c.cardID));
+		Assert.Equal(Scenes.Ranks, bc.playerTalon.Select(c => c.cardNum).OrderBy(n => n));
+		Assert.Equal(Scenes.Ranks, bc.enemyTalon.Select(c => c.cardNum).OrderBy(n => n));
 		Deal(14, new[] { 10, 7, 5, 6, 10, 2 }, new[] { 10, 9, 10, 9, 2 }, 1);
 		Assert.Equal("17", Shown("PlayerNumText"));
 		Run("click StandButton", "wait 3", "TotalPanel DamageOn", "wait 1");
@@ -170,6 +177,11 @@ public class BattleTests : Game
 		Assert.Equal(cap, Find<BattleController>("BattleController").betIconArea.childCount);
 		Assert.Equal((maxBP - cap) + " ⁄ " + maxBP, Shown("PlayerBPText"));
 		Assert.False(Find<Button>("BetPlusButton").interactable);
+		Run("click BetMinusButton");
+		Assert.Equal((maxBP - cap + 1) + " ⁄ " + maxBP, Shown("PlayerBPText"));
+		for (int i = 1; i < cap; i++) Run("click BetMinusButton");
+		Assert.Equal(0, Find<BattleController>("BattleController").betIconArea.childCount);
+		Assert.False(Find<Button>("BetMinusButton").interactable);
 		Clean();
 	}
 

@@ -23,12 +23,15 @@ public class ProgressTests : Game
 		Player.deck[0] = 13;
 		Player.maxCost = 15;
 		Player.maxHP = 27;
+		Player.maxBP = 23;
+		Player.totalAttack = 14;
+		Player.totalDefence = 12;
 		Host.Quit();
 		Start();
 		Assert.Equal(new[] { 14 }, Player.inventory);
 		Assert.Equal(new[] { 92 }, Player.extraID);
 		Assert.Equal(13, Player.deck[0]);
-		Assert.Equal(new[] { 15, 27, 22 }, new[] { Player.maxCost, Player.maxHP, Player.maxBP });
+		Assert.Equal(new[] { 15, 27, 23, 14, 12 }, new[] { Player.maxCost, Player.maxHP, Player.maxBP, Player.totalAttack, Player.totalDefence });
 	}
 
 	[Fact]

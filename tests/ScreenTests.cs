@@ -53,6 +53,8 @@ public class ScreenTests : Game
 			Assert.Equal("モンスター37", TextOf("EnemyName"));
 			Run("scene Deck", "DeckGenerator SortChange");
 			Assert.Equal("コスト順", TextOf("SortText"));
+			Run("scene Battle 14");
+			Assert.Equal("モンスター14", TextOf("EnemyName"));
 			Environment.SetEnvironmentVariable("LC_ALL", "fr_FR.UTF-8");
 			Run("scene Title");
 			Assert.Equal("Nice to meet you.", TextOf("T"));
