@@ -108,7 +108,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return Host.DataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DungeonBlackjack");
+				return Host.DataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "DungeonBlackjack");
 			}
 		}
 	}
