@@ -32,9 +32,8 @@ public static class Program
 	public static void Run(string line)
 	{
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		int number;
+		int number = 0;
 		bool hasNumber = words.Length > 2 && int.TryParse(words[2], out number);
-		number = hasNumber ? int.Parse(words[2]) : 0;
 		if (words[0] == "wait")
 		{
 			Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));

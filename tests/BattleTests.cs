@@ -26,11 +26,6 @@ public class BattleTests : Game
 		talon.AddRange(ranks.Select(r => new BattleController.CardSet(r, id)));
 	}
 
-	static string Shown(string name)
-	{
-		return Find<Text>(name).text;
-	}
-
 	void Clean()
 	{
 		Assert.DoesNotContain(printed, l => l.StartsWith("Exception:") || l.StartsWith("Error:"));
@@ -47,18 +42,18 @@ public class BattleTests : Game
 		Assert.Equal(Scenes.Ranks, bc.playerTalon.Select(c => c.cardNum).OrderBy(n => n));
 		Assert.Equal(Scenes.Ranks, bc.enemyTalon.Select(c => c.cardNum).OrderBy(n => n));
 		Deal(14, new[] { 10, 7, 5, 6, 10, 2 }, new[] { 10, 9, 10, 9, 2 }, 1);
-		Assert.Equal("17", Shown("PlayerNumText"));
+		Assert.Equal("17", TextOf("PlayerNumText"));
 		Run("click StandButton", "wait 3", "TotalPanel DamageOn", "wait 1");
 		Assert.Contains("sound: Lose", printed);
-		Assert.Equal("25 ⁄ 26", Shown("PlayerHPText"));
-		Assert.Equal("21 ⁄ 22", Shown("PlayerBPText"));
+		Assert.Equal("25 ⁄ 26", TextOf("PlayerHPText"));
+		Assert.Equal("21 ⁄ 22", TextOf("PlayerBPText"));
 		Run("TotalPanel TurnEnd", "click BetPlusButton", "click DealButton", "wait 3", "click HitButton");
-		Assert.Equal("21", Shown("PlayerNumText"));
+		Assert.Equal("21", TextOf("PlayerNumText"));
 		Run("click StandButton", "wait 3", "TotalPanel DamageOn", "wait 1", "TotalPanel TurnEnd");
 		Assert.Contains("sound: Win", printed);
-		Assert.Equal("-1 ⁄ 1", Shown("EnemyHPText"));
+		Assert.Equal("-1 ⁄ 1", TextOf("EnemyHPText"));
 		Assert.NotNull(GameObject.Find("ClearPanel"));
-		Assert.Equal("2", Shown("EnemyCard/Attack"));
+		Assert.Equal("2", TextOf("EnemyCard/Attack"));
 		Assert.Equal(new[] { 14 }, Player.inventory);
 		Assert.Equal(14, Player.maxCost);
 		Assert.Equal("sound: Dead", printed.Last());
@@ -69,17 +64,17 @@ public class BattleTests : Game
 	public void SeveralAcesDropTo1OneAtATimeAndA21OfThreeCardsIsNotDoubled()
 	{
 		Deal(13, new[] { 1, 1, 9 }, new[] { 1, 1, 8, 5 });
-		Assert.Equal("12", Shown("PlayerNumText"));
-		Assert.Equal("11", Shown("EnemyNumText"));
+		Assert.Equal("12", TextOf("PlayerNumText"));
+		Assert.Equal("11", TextOf("EnemyNumText"));
 		Run("click HitButton");
-		Assert.Equal("21", Shown("PlayerNumText"));
+		Assert.Equal("21", TextOf("PlayerNumText"));
 		Run("click StandButton");
-		Assert.Equal("12", Shown("EnemyNumText"));
+		Assert.Equal("12", TextOf("EnemyNumText"));
 		Run("wait 4");
-		Assert.Equal("20", Shown("EnemyNumText"));
-		Assert.Equal("WIN", Shown("ResultText"));
+		Assert.Equal("20", TextOf("EnemyNumText"));
+		Assert.Equal("WIN", TextOf("ResultText"));
 		Run("TotalPanel DamageOn", "wait 1");
-		Assert.Equal("3", Shown("PlayerAttackText"));
+		Assert.Equal("3", TextOf("PlayerAttackText"));
 		Assert.DoesNotContain("sound: Attack2", printed);
 		Clean();
 	}
@@ -88,13 +83,13 @@ public class BattleTests : Game
 	public void AceAndKingDealtAreABlackjackThatDoublesAttack()
 	{
 		Deal(13, new[] { 1, 13, 2 }, new[] { 10, 9, 2 }, 1);
-		Assert.Equal("21", Shown("PlayerNumText"));
+		Assert.Equal("21", TextOf("PlayerNumText"));
 		Assert.NotNull(GameObject.Find("BlackJackPanel"));
 		Assert.Contains("sound: BlackJack", printed);
 		Assert.False(bc.buttons[0].interactable);
 		Run("TotalPanel DamageOn", "wait 2");
-		Assert.Equal("6", Shown("PlayerAttackText"));
-		Assert.Equal("7 ⁄ 12", Shown("EnemyHPText"));
+		Assert.Equal("6", TextOf("PlayerAttackText"));
+		Assert.Equal("7 ⁄ 12", TextOf("EnemyHPText"));
 		Assert.Contains("sound: Attack2", printed);
 		Clean();
 	}
@@ -104,14 +99,14 @@ public class BattleTests : Game
 	{
 		Deal(14, new[] { 10, 6, 10, 2 }, new[] { 10, 9, 2 }, 2);
 		Run("click HitButton");
-		Assert.Equal("BUST", Shown("BustText"));
+		Assert.Equal("BUST", TextOf("BustText"));
 		Assert.Contains("sound: Bust", printed);
 		Assert.Equal(0, bc.betIconArea.childCount);
-		Assert.Equal(new[] { "0", "0", "19" }, new[] { Shown("PlayerAttackText"), Shown("PlayerDefenceText"), Shown("EnemyNumText") });
+		Assert.Equal(new[] { "0", "0", "19" }, new[] { TextOf("PlayerAttackText"), TextOf("PlayerDefenceText"), TextOf("EnemyNumText") });
 		Assert.False(bc.buttons[1].interactable);
 		Run("TotalPanel DamageOn", "wait 1");
-		Assert.Equal("22 ⁄ 26", Shown("PlayerHPText"));
-		Assert.Equal("20 ⁄ 22", Shown("PlayerBPText"));
+		Assert.Equal("22 ⁄ 26", TextOf("PlayerHPText"));
+		Assert.Equal("20 ⁄ 22", TextOf("PlayerBPText"));
 		Clean();
 	}
 
@@ -124,8 +119,8 @@ public class BattleTests : Game
 		Deal(13, new[] { 10, 8, 2 }, new[] { hidden, face, 4, 8, 10, 10 });
 		Run("click StandButton", "wait 5");
 		Assert.Equal(cards, bc.enemyHand.Count);
-		Assert.Equal(total, Shown("EnemyNumText"));
-		Assert.Equal(result, Shown(result == "BUST" ? "BustText" : "ResultText"));
+		Assert.Equal(total, TextOf("EnemyNumText"));
+		Assert.Equal(result, TextOf(result == "BUST" ? "BustText" : "ResultText"));
 		Clean();
 	}
 
@@ -134,11 +129,11 @@ public class BattleTests : Game
 	{
 		Deal(14, new[] { 10, 7, 9, 8 }, new[] { 10, 7, 10, 9 }, 2);
 		Run("click StandButton", "wait 3");
-		Assert.Equal("DRAW", Shown("ResultText"));
-		Assert.Equal("20 ⁄ 22", Shown("PlayerBPText"));
+		Assert.Equal("DRAW", TextOf("ResultText"));
+		Assert.Equal("20 ⁄ 22", TextOf("PlayerBPText"));
 		Run("TotalPanel DamageOn");
 		Assert.Contains("sound: Drow", printed);
-		Assert.Equal("22 ⁄ 22", Shown("PlayerBPText"));
+		Assert.Equal("22 ⁄ 22", TextOf("PlayerBPText"));
 		Assert.Equal(0, bc.betIconArea.childCount);
 		Run("click DealButton", "wait 4");
 		Assert.Empty(bc.playerTalon);
@@ -162,7 +157,7 @@ public class BattleTests : Game
 		// Attack 2 against defence 2 on either side.
 		Deal(13, new[] { 10, player, 2 }, new[] { 10, enemy, 2 }, 0, 0, 0);
 		Run("click StandButton", "wait 3", "TotalPanel DamageOn", "wait 1");
-		Assert.Equal(left, Shown(hp));
+		Assert.Equal(left, TextOf(hp));
 		Clean();
 	}
 
@@ -175,10 +170,10 @@ public class BattleTests : Game
 		Run("scene Battle 14", "EnemySprite BetTrigger");
 		for (int i = 0; i < 6; i++) Run("click BetPlusButton");
 		Assert.Equal(cap, Find<BattleController>("BattleController").betIconArea.childCount);
-		Assert.Equal((maxBP - cap) + " ⁄ " + maxBP, Shown("PlayerBPText"));
+		Assert.Equal((maxBP - cap) + " ⁄ " + maxBP, TextOf("PlayerBPText"));
 		Assert.False(Find<Button>("BetPlusButton").interactable);
 		Run("click BetMinusButton");
-		Assert.Equal((maxBP - cap + 1) + " ⁄ " + maxBP, Shown("PlayerBPText"));
+		Assert.Equal((maxBP - cap + 1) + " ⁄ " + maxBP, TextOf("PlayerBPText"));
 		for (int i = 1; i < cap; i++) Run("click BetMinusButton");
 		Assert.Equal(0, Find<BattleController>("BattleController").betIconArea.childCount);
 		Assert.False(Find<Button>("BetMinusButton").interactable);
@@ -194,7 +189,7 @@ public class BattleTests : Game
 		Player.extraID.AddRange(new[] { 92, 93 });
 		Deal(enemy, new[] { 10, 8, 2 }, new[] { 10, 9, 2 }, 0, 0, 0);
 		Run("click StandButton", "wait 3", "TotalPanel DamageOn", "wait 1", "TotalPanel TurnEnd");
-		Assert.Equal("LOSE", Shown("LoseText"));
+		Assert.Equal("LOSE", TextOf("LoseText"));
 		Assert.Null(GameObject.Find("PlayerHandArea"));
 		Assert.Equal("sound: Dead", printed.Last());
 		Assert.Equal(reset ? 0 : 2, Player.extraID.Count);

@@ -6,8 +6,6 @@ using Xunit;
 
 public class DeckTests : Game
 {
-	static string TextOf(string name) { return Find<Text>(name).text; }
-
 	static Transform Area(string name) { return GameObject.Find(name).transform; }
 
 	static string[] Totals() { return new[] { "CostText", "HpText", "BpText", "AttackText", "DefenceText" }.Select(TextOf).ToArray(); }

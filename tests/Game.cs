@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,6 +34,8 @@ public abstract class Game : IDisposable
 	}
 
 	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+	protected static string TextOf(string name) { return Find<Text>(name).text; }
 
 	protected static PlayerScript Player { get { return Find<PlayerScript>("Player"); } }
 

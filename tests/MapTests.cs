@@ -7,8 +7,6 @@ public class MapTests : Game
 {
 	static bool Shown(string name) { return GameObject.Find(name) != null; }
 
-	static string TextOf(string name) { return Find<Text>(name).text; }
-
 	static bool Anim(string name, string state) { return Find<Animator>(name).GetBool(state); }
 
 	void Clean() { Assert.DoesNotContain(printed, l => l.StartsWith("Exception:")); }

@@ -6,8 +6,6 @@ using Xunit;
 
 public class ScreenTests : Game
 {
-	static string TextOf(string name) { return Find<Text>(name).text; }
-
 	[Fact]
 	public void J11_EndingStartsMusicAndCreditsThenPagesAndTheCardParadeFades()
 	{
