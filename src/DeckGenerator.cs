@@ -194,12 +194,12 @@ public class DeckGenerator : MonoBehaviour {
 		//deck内のカードを外しinventoryに移動させる
 		int selectID = selectObj.GetComponent<CardStatus>().id;
 		player.deck.Add(selectID);
-		// RemoveAll drops every copy of id, not just one.
-		player.deck.RemoveAll(x => x == id);
+		// Remove drops one copy of id, so other copies and an added copy of the same ID stay.
+		player.deck.Remove(id);
 		// Sorted by ID here. DeckGenerate then re-sorts the deck by cost.
 		player.deck.Sort();
 		player.inventory.Add(id);
-		player.inventory.RemoveAll(x => x == selectID);
+		player.inventory.Remove(selectID);
 		player.inventory.Sort();
 		DeckGenerate();
 		InventoryGenerate();

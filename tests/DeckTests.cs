@@ -40,6 +40,21 @@ public class DeckTests : Game
 	}
 
 	[Fact]
+	public void SwapMovesOneCopyEachWayWhenTheDeckAndInventoryHoldCopies()
+	{
+		Player.deck = Enumerable.Range(0, 12).Append(0).ToList();
+		Player.maxCost = 14;
+		Player.inventory = new List<int> { 13, 13 };
+		Run("scene Deck", "click InventoryArea 0", "click ChangeButton");
+		Transform deck = Area("DeckArea");
+		int zero = Enumerable.Range(0, 13).First(i => deck.GetChild(i).GetComponent<CardStatus>().id == 0);
+		Run("click DeckArea " + zero);
+		Assert.Equal(Enumerable.Range(0, 12).Append(13), Player.deck);
+		Assert.Equal(new[] { 0, 13 }, Player.inventory);
+		Clean();
+	}
+
+	[Fact]
 	public void SwapOverTheCostLimitIsLockedAndChangesNothing()
 	{
 		Player.deck = Enumerable.Range(0, 12).Append(14).ToList();
