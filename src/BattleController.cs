@@ -328,6 +328,7 @@ public class BattleController : MonoBehaviour
 		//BPを減らす・表記の変更
 		playerBP -= 1;
 		SetSlider(playerBPSlider, playerBPText, playerBP, playerMaxBP);
+		betMinusButton.interactable = true;
 
 		if (playerBP > 0)
 		{
@@ -340,7 +341,6 @@ public class BattleController : MonoBehaviour
 			}
 			else
 			{
-				betMinusButton.interactable = true;
 				betPlusButton.interactable = true;
 			}
 		}
