@@ -716,8 +716,8 @@ public class TutorialBattleController : MonoBehaviour
 
     /// <summary>
     /// i == 0 is a player bust: the enemy's hidden card is revealed, the player's attack and
-    /// defence are cleared, and the bet icons are removed. Any other value is an enemy bust and
-    /// gives the player the win.
+    /// defence are cleared, the bet icons are removed, and the round is lost. Any other value is an
+    /// enemy bust and gives the player the win.
     /// </summary>
     public void BustOn(int i)
     {
@@ -744,6 +744,7 @@ public class TutorialBattleController : MonoBehaviour
 
             TotalData(1);
             totalPanel.gameObject.GetComponent<Animator>().SetBool("Win", true);
+            result = Result.LOSE;
 
             // The bet is forfeited without returning BP.
             betCount = 0;

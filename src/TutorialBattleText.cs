@@ -466,7 +466,7 @@ public class TutorialBattleText : MonoBehaviour
                 }
                 else
                 {
-                    t.text = "One cycle is completed.\nLet's make 5 bets this time as well";
+                    t.text = "One cycle is completed.\nLet's make 2 bets this time as well";
                 }
 
                 break;
