@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
  
@@ -88,8 +89,8 @@ public class CsvReader : MonoBehaviour {
 					(monster[0], 
 					monster[1], 
 					int.Parse(monster[2]), 
-					float.Parse(monster[3]), 
-					float.Parse(monster[4]), 
+					float.Parse(monster[3], CultureInfo.InvariantCulture), 
+					float.Parse(monster[4], CultureInfo.InvariantCulture), 
 					int.Parse(monster[5]), 
 					int.Parse(monster[6]), 
 					int.Parse(monster[7]), 
