@@ -209,40 +209,40 @@ public class BattleController : MonoBehaviour
 	}
 
 	//シャッフルしたデータをトレジャーに代入する
-	void TalonStruct(List<CardSet> alpha, List<int> numList, List<int> deckList)
+	void TalonStruct(List<CardSet> talon, List<int> numList, List<int> deckList)
 	{
 		for (int i = 0; i < 13; i++)
 		{
 			// Pairs the i-th shuffled number with the i-th shuffled deck ID, so the talon always
 			// holds exactly 13 cards; both lists must have at least 13 entries or this throws.
 			CardSet cardSet = new CardSet(numList[i], deckList[i]);
-			alpha.Add(cardSet);
+			talon.Add(cardSet);
 		}
 	}
 
 	//山札をシャッフル
-	void Shuffle(List<int> alpha)
+	void Shuffle(List<int> list)
 	{
-		for (var i = 0; i < alpha.Count; i++)
+		for (var i = 0; i < list.Count; i++)
 		{
-			var temp = alpha[i];
+			var temp = list[i];
 			// The range starts at i and the upper bound is exclusive, so each slot swaps with
 			// itself or a later slot, giving an unbiased Fisher-Yates shuffle.
-			var randomIndex = Random.Range(i, alpha.Count);
-			alpha[i] = alpha[randomIndex];
-			alpha[randomIndex] = temp;
+			var randomIndex = Random.Range(i, list.Count);
+			list[i] = list[randomIndex];
+			list[randomIndex] = temp;
 		}
 	}
 
 	//キーシャッフル
-	void ShuffleDeck(List<CardSet> alpha)
+	void ShuffleDeck(List<CardSet> talon)
 	{
-		for (var i = 0; i < alpha.Count; i++)
+		for (var i = 0; i < talon.Count; i++)
 		{
-			var temp = alpha[i];
-			var randomIndex = Random.Range(i, alpha.Count);
-			alpha[i] = alpha[randomIndex];
-			alpha[randomIndex] = temp;
+			var temp = talon[i];
+			var randomIndex = Random.Range(i, talon.Count);
+			talon[i] = talon[randomIndex];
+			talon[randomIndex] = temp;
 		}
 	}
 
@@ -924,12 +924,12 @@ public class BattleController : MonoBehaviour
 		}
 	}
 
-	public void SetSlider(Slider _slider, Text _text, int _int, int _maxInt)
+	public void SetSlider(Slider _slider, Text _text, int _value, int _maxValue)
 	{
 		// The text and the slider are set together so the shown value always matches the bar.
-		_text.text = _int + " ⁄ " + _maxInt;
-		_slider.maxValue = _maxInt;
-		_slider.value = _int;
+		_text.text = _value + " ⁄ " + _maxValue;
+		_slider.maxValue = _maxValue;
+		_slider.value = _value;
 	}
 
 	
@@ -970,8 +970,8 @@ public class BattleController : MonoBehaviour
 				// end, and the yield below lets it finish before childCount is read again, so
 				// names stay in step with betCount.
 				int i = betIconArea.childCount;
-				GameObject obj = betIconArea.transform.Find("betObj" + i).gameObject;
-				Destroy(obj);
+				GameObject betObject = betIconArea.transform.Find("betObj" + i).gameObject;
+				Destroy(betObject);
 
 				playerTotalAttack += 1;
 				playerAttackText.text = playerTotalAttack.ToString();
@@ -1185,8 +1185,8 @@ public class BattleController : MonoBehaviour
 			GameObject dropCard = dropPanel.transform.Find("EnemyCard").gameObject;
 
 			//もし初クリアなら
-			bool flag = player.inventory.Exists(x => x == id);
-			bool flag2 = player.deck.Exists(x => x == id);
+			bool inInventory = player.inventory.Exists(x => x == id);
+			bool inDeck = player.deck.Exists(x => x == id);
 
 			if (SceneManagerScript.selectNumber > 91)
 			{
@@ -1203,7 +1203,7 @@ public class BattleController : MonoBehaviour
 				Debug.Log("クリア&Cost+1");
 			}
 
-			if (!flag && !flag2)
+			if (!inInventory && !inDeck)
 			{
 				Image image = dropCard.transform.Find("Image").GetComponent<Image>();
 				image.sprite = Resources.Load<Sprite>("Enemy/"+id.ToString());
@@ -1219,7 +1219,7 @@ public class BattleController : MonoBehaviour
 			}
 			else
 			{
-				dropCard.gameObject.SetActive(false);
+				dropCard.SetActive(false);
 				dropPanel.transform.Find("CostPlusText").gameObject.SetActive(false);
 			}
 

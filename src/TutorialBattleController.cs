@@ -178,36 +178,36 @@ public class TutorialBattleController : MonoBehaviour
     /// Both lists need at least 13 items or indexing throws. Entries are appended, so calling this
     /// twice would double the talon.
     /// </summary>
-    private void TalonStruct(List<CardSet> alpha, List<int> numList, List<int> deckList)       //情報を構造体に入れる処理
+    private void TalonStruct(List<CardSet> talon, List<int> numList, List<int> deckList)       //情報を構造体に入れる処理
     {
         for (int i = 0; i < 13; i++)
         {
             CardSet cardSet = new CardSet(numList[i], deckList[i]);
-            alpha.Add(cardSet);
+            talon.Add(cardSet);
         }
     }
     /// <summary>
     /// Fisher–Yates shuffle. The int overload of Random.Range excludes its upper bound, so the
     /// index stays inside the list, and picking i itself lets a card keep its place.
     /// </summary>
-    private void Shuffle(List<int> alpha)
+    private void Shuffle(List<int> list)
     {
-        for (int i = 0; i < alpha.Count; i++)
+        for (int i = 0; i < list.Count; i++)
         {
-            var temp = alpha[i];
-            var randomIndex = UnityEngine.Random.Range(i, alpha.Count);
-            alpha[i] = alpha[randomIndex];
-            alpha[randomIndex] = temp;
+            var temp = list[i];
+            var randomIndex = UnityEngine.Random.Range(i, list.Count);
+            list[i] = list[randomIndex];
+            list[randomIndex] = temp;
         }
     }
-    private void ShuffleDeck(List<CardSet> alpha)
+    private void ShuffleDeck(List<CardSet> talon)
     {
-        for (int i = 0; i < alpha.Count; i++)
+        for (int i = 0; i < talon.Count; i++)
         {
-            var temp = alpha[i];
-            var randomIndex = UnityEngine.Random.Range(i, alpha.Count);
-            alpha[i] = alpha[randomIndex];
-            alpha[randomIndex] = temp;
+            var temp = talon[i];
+            var randomIndex = UnityEngine.Random.Range(i, talon.Count);
+            talon[i] = talon[randomIndex];
+            talon[randomIndex] = temp;
         }
     }
 
@@ -228,7 +228,6 @@ public class TutorialBattleController : MonoBehaviour
         }
         else
         {
-            int num = enemyTrash.Count;
             enemyTalon.Add(enemyTrash[2]);
             enemyTalon.Add(enemyTrash[4]);
             enemyTalon.Add(enemyTrash[0]);
@@ -263,9 +262,9 @@ public class TutorialBattleController : MonoBehaviour
         soundManager.BetPlus();
 
         betCount++;
-        GameObject betPrefab = Instantiate(betObj);
-        betPrefab.name = "betObj" + betCount;
-        betPrefab.transform.SetParent(betIconArea.transform, false);
+        GameObject betObject = Instantiate(betObj);
+        betObject.name = "betObj" + betCount;
+        betObject.transform.SetParent(betIconArea.transform, false);
 
         playerBP--;
         SetSlider(playerBPSlider, playerBPText, playerBP, playerMaxBP);
@@ -306,8 +305,8 @@ public class TutorialBattleController : MonoBehaviour
         // betCount is decremented first, so the icon to remove is the one named with the old
         // count. For example, going from 2 to 1 destroys "betObj2".
         betCount--;
-        GameObject betMinusPrefab = betIconArea.Find("betObj" + (betCount + 1)).gameObject;
-        Destroy(betMinusPrefab);
+        GameObject betObject = betIconArea.Find("betObj" + (betCount + 1)).gameObject;
+        Destroy(betObject);
 
         playerBP++;
         SetSlider(playerBPSlider, playerBPText, playerBP, playerMaxBP);
@@ -378,8 +377,8 @@ public class TutorialBattleController : MonoBehaviour
             {
                 if (child.name == "secretCard")
                 {
-                    Animator temanim = child.gameObject.AddComponent<Animator>();
-                    temanim.runtimeAnimatorController = animCon;
+                    Animator animator = child.gameObject.AddComponent<Animator>();
+                    animator.runtimeAnimatorController = animCon;
                     child.gameObject.GetComponent<Animator>().SetBool("Open", true);
                 }
             }
@@ -444,33 +443,33 @@ public class TutorialBattleController : MonoBehaviour
 
 
         int num = talon[0].cardNum;
-        string num2;
+        string text;
 
         // Rank to blackjack value: an ace counts 11 (TotalData can lower it to 1), and J, Q and K
         // count 10. For example, rank 12 shows "Q" and has battleNum 10.
         if (num == 1)
         {
-            num2 = "A";
+            text = "A";
             num = 11;
         }
         else if (num == 11)
         {
-            num2 = "J";
+            text = "J";
             num = 10;
         }
         else if (num == 12)
         {
-            num2 = "Q";
+            text = "Q";
             num = 10;
         }
         else if (num == 13)
         {
-            num2 = "K";
+            text = "K";
             num = 10;
         }
         else
         {
-            num2 = num.ToString();
+            text = num.ToString();
         }
 
         int ID = talon[0].cardID;
@@ -478,7 +477,7 @@ public class TutorialBattleController : MonoBehaviour
         card.attack = cardDatabase.cards[ID].cardAttack;
         card.defence = cardDatabase.cards[ID].cardDefence;
         card.battleNum = num;
-        cardPrefab.transform.Find("CardNum").GetComponent<Text>().text = num2;
+        cardPrefab.transform.Find("CardNum").GetComponent<Text>().text = text;
         cardPrefab.transform.Find("Attack").GetComponent<Text>().text = cardDatabase.cards[ID].cardAttack.ToString();
         cardPrefab.transform.Find("Defence").GetComponent<Text>().text = cardDatabase.cards[ID].cardDefence.ToString();
         Image image = cardPrefab.transform.Find("CardSprite").GetComponent<Image>();
@@ -544,8 +543,8 @@ public class TutorialBattleController : MonoBehaviour
             {
                 soundManager.Rotation();
 
-                Animator temanim = child.gameObject.AddComponent<Animator>();
-                temanim.runtimeAnimatorController = animCon;
+                Animator animator = child.gameObject.AddComponent<Animator>();
+                animator.runtimeAnimatorController = animCon;
                 child.gameObject.GetComponent<Animator>().SetBool("Open", true);
                 child.name = "BattleCard";
             }
@@ -589,8 +588,8 @@ public class TutorialBattleController : MonoBehaviour
                 {
                     soundManager.Rotation();
 
-                    Animator temanim = child.gameObject.AddComponent<Animator>();
-                    temanim.runtimeAnimatorController = animCon;
+                    Animator animator = child.gameObject.AddComponent<Animator>();
+                    animator.runtimeAnimatorController = animCon;
                     child.gameObject.GetComponent<Animator>().SetBool("Open", true);
                     child.name = "BattleCard";
                 }
@@ -630,31 +629,31 @@ public class TutorialBattleController : MonoBehaviour
         cardPrefab.name = "addCard";
 
         int num = enemyTalon[0].cardNum;
-        string num2;
+        string text;
 
         if (num == 1)
         {
-            num2 = "A";
+            text = "A";
             num = 11;
         }
         else if (num == 11)
         {
-            num2 = "J";
+            text = "J";
             num = 10;
         }
         else if (num == 12)
         {
-            num2 = "Q";
+            text = "Q";
             num = 10;
         }
         else if (num == 13)
         {
-            num2 = "K";
+            text = "K";
             num = 10;
         }
         else
         {
-            num2 = num.ToString();
+            text = num.ToString();
         }
 
         int ID = enemyTalon[0].cardID;
@@ -662,7 +661,7 @@ public class TutorialBattleController : MonoBehaviour
         card.attack = cardDatabase.cards[ID].cardAttack;
         card.defence = cardDatabase.cards[ID].cardDefence;
         card.battleNum = num;
-        cardPrefab.transform.Find("CardNum").GetComponent<Text>().text = num2;
+        cardPrefab.transform.Find("CardNum").GetComponent<Text>().text = text;
         cardPrefab.transform.Find("Attack").GetComponent<Text>().text = cardDatabase.cards[ID].cardAttack.ToString();
         cardPrefab.transform.Find("Defence").GetComponent<Text>().text = cardDatabase.cards[ID].cardDefence.ToString();
         Image image = cardPrefab.transform.Find("CardSprite").GetComponent<Image>();
@@ -729,8 +728,8 @@ public class TutorialBattleController : MonoBehaviour
                 {
                     soundManager.Rotation();
 
-                    Animator temanim = child.gameObject.AddComponent<Animator>();
-                    temanim.runtimeAnimatorController = animCon;
+                    Animator animator = child.gameObject.AddComponent<Animator>();
+                    animator.runtimeAnimatorController = animCon;
                     child.gameObject.GetComponent<Animator>().SetBool("Open", true);
                     child.name = "BattleCard";
                 }
@@ -850,11 +849,11 @@ public class TutorialBattleController : MonoBehaviour
     /// <summary>
     /// maxValue is set before value so the new value is not clamped to the old maximum.
     /// </summary>
-    public void SetSlider(Slider _slider, Text _text, int _int, int _maxInt)
+    public void SetSlider(Slider _slider, Text _text, int _value, int _maxValue)
     {
-        _text.text = _int.ToString() + " ⁄ " + _maxInt.ToString();
-        _slider.maxValue = _maxInt;
-        _slider.value = _int;
+        _text.text = _value.ToString() + " ⁄ " + _maxValue.ToString();
+        _slider.maxValue = _maxValue;
+        _slider.value = _value;
     }
 
     public void DamageOn()
@@ -895,8 +894,8 @@ public class TutorialBattleController : MonoBehaviour
                 playerDefenceText.color = new Color(1, 1, 0.3843137f);
 
                 int i = betIconArea.childCount;
-                GameObject betPrefab = betIconArea.transform.Find("betObj" + i).gameObject;
-                Destroy(betPrefab);
+                GameObject betObject = betIconArea.transform.Find("betObj" + i).gameObject;
+                Destroy(betObject);
 
                 playerTotalAttack += 1;
                 playerAttackText.text = playerTotalAttack.ToString();
@@ -1087,8 +1086,8 @@ public class TutorialBattleController : MonoBehaviour
                 playerDefenceText.color = new Color(1, 1, 0.3843137f);
 
                 int i = betIconArea.childCount;
-                GameObject betPrefab = betIconArea.transform.Find("betObj" + i).gameObject;
-                Destroy(betPrefab);
+                GameObject betObject = betIconArea.transform.Find("betObj" + i).gameObject;
+                Destroy(betObject);
 
                 playerTotalAttack += 1;
                 playerAttackText.text = playerTotalAttack.ToString();
@@ -1249,21 +1248,21 @@ public class TutorialBattleController : MonoBehaviour
 
             dropPanel.SetActive(true);
             int ID = 13;
-            GameObject dropCardPrefab = dropPanel.transform.Find("EnemyCard").gameObject;
+            GameObject dropCard = dropPanel.transform.Find("EnemyCard").gameObject;
             // The card is granted only if the player has it in neither the inventory nor the deck.
             // Only in that case do the cost cap and the saved tutorial flag change.
             bool alreadyDrop = player.inventory.Exists(x => x == ID);
             alreadyDrop = alreadyDrop || player.deck.Exists(x => x == ID);
             if (!alreadyDrop)
             {
-                Image image = dropCardPrefab.transform.Find("Image").GetComponent<Image>();
+                Image image = dropCard.transform.Find("Image").GetComponent<Image>();
                 image.sprite = Resources.Load<Sprite>("Enemy/" + ID);
                 image.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(monsterDatabase.monsters[ID].x, monsterDatabase.monsters[ID].y);
-                dropCardPrefab.transform.Find("Cost").GetComponent<Text>().text = cardDatabase.cards[ID].cardCost.ToString();
-                dropCardPrefab.transform.Find("Attack").GetComponent<Text>().text = cardDatabase.cards[ID].cardAttack.ToString();
-                dropCardPrefab.transform.Find("Defence").GetComponent<Text>().text = cardDatabase.cards[ID].cardDefence.ToString();
-                dropCardPrefab.transform.Find("HP").GetComponent<Text>().text = cardDatabase.cards[ID].cardHP.ToString();
-                dropCardPrefab.transform.Find("BP").GetComponent<Text>().text = cardDatabase.cards[ID].cardBP.ToString();
+                dropCard.transform.Find("Cost").GetComponent<Text>().text = cardDatabase.cards[ID].cardCost.ToString();
+                dropCard.transform.Find("Attack").GetComponent<Text>().text = cardDatabase.cards[ID].cardAttack.ToString();
+                dropCard.transform.Find("Defence").GetComponent<Text>().text = cardDatabase.cards[ID].cardDefence.ToString();
+                dropCard.transform.Find("HP").GetComponent<Text>().text = cardDatabase.cards[ID].cardHP.ToString();
+                dropCard.transform.Find("BP").GetComponent<Text>().text = cardDatabase.cards[ID].cardBP.ToString();
 
                 player.maxCost++;
                 player.inventory.Add(ID);
@@ -1273,7 +1272,7 @@ public class TutorialBattleController : MonoBehaviour
             }
             else
             {
-                dropCardPrefab.gameObject.SetActive(false);
+                dropCard.SetActive(false);
                 dropPanel.transform.Find("CostPlusText").gameObject.SetActive(false);
             }
 
@@ -1301,13 +1300,13 @@ public class TutorialBattleController : MonoBehaviour
         countingSelect.SetActive(false);
         countingPanel.SetActive(true);      //カード枚数パネル表示
 
-        int num = 0;
+        int backCard = 0;
         foreach (Transform child in enemyHandArea)
         {
             if (child.name == "secretCard")
             {
                 // The face-down card is the enemy's first card of the round.
-                num = enemyHand[0].cardNum;
+                backCard = enemyHand[0].cardNum;
             }
         }
 
@@ -1315,15 +1314,15 @@ public class TutorialBattleController : MonoBehaviour
         foreach (Transform child in countEnemy)
         {
             // Each child's name must parse as an integer, or int.Parse throws.
-            bool alreadyDraw = enemyTalon.Exists(x => x.cardNum == int.Parse(child.name));
-            if (child.name == num.ToString())
+            bool unseen = enemyTalon.Exists(x => x.cardNum == int.Parse(child.name));
+            if (child.name == backCard.ToString())
             {
-                alreadyDraw = true;
+                unseen = true;
             }
 
             Text text = child.GetComponent<Text>();
 
-            if (alreadyDraw)
+            if (unseen)
             {
                 // Color takes values from 0 to 1, so 255 ends up as white.
                 text.color = new Color(255, 255, 255);
@@ -1337,11 +1336,11 @@ public class TutorialBattleController : MonoBehaviour
         Transform countPlayer = countingPanel.transform.Find("PlayerPanel/Numbers");
         foreach (Transform child in countPlayer)
         {
-            bool alreadyDraw = playerTalon.Exists(x => x.cardNum == int.Parse(child.name));
+            bool unseen = playerTalon.Exists(x => x.cardNum == int.Parse(child.name));
 
             Text text = child.GetComponent<Text>();
 
-            if (alreadyDraw)
+            if (unseen)
             {
                 text.color = new Color(255, 255, 255);
             }
