@@ -50,7 +50,7 @@ public class CardStatus : MonoBehaviour {
 		dg.inventoryArea.gameObject.SetActive(false);
 		// A copy, not a move, so the inventory card stays where it is.
 		GameObject chCard = Instantiate(this.gameObject);
-		chCard.transform.SetParent(dg.changeArea.transform.Find("ChangeCardWrap").transform, false);
+		chCard.transform.SetParent(dg.changeArea.transform.Find("ChangeCardWrap"), false);
 		chCard.GetComponent<RectTransform>().sizeDelta = new Vector2(60, 75);
 		chCard.transform.Find("ChangeButton").gameObject.SetActive(false);
 		foreach(Transform temp in dg.deckArea.transform){

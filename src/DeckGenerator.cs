@@ -171,9 +171,9 @@ public class DeckGenerator : MonoBehaviour {
 		hpText.text = totalHP.ToString();
 		player.maxBP = totalBP;
 		bpText.text = totalBP.ToString();
-		player.totalAttack = totalAttack;;
+		player.totalAttack = totalAttack;
 		attackText.text = totalAttack.ToString();
-		player.totalDefence = totalDefence;;
+		player.totalDefence = totalDefence;
 		defenceText.text = totalDefence.ToString();
 	}
 
@@ -185,7 +185,7 @@ public class DeckGenerator : MonoBehaviour {
 		}
 		// The clicked card is read from the EventSystem, not from id, so two copies of the same ID
 		// are told apart.
-		selectObj = EventSystem.current.currentSelectedGameObject.transform.gameObject;
+		selectObj = EventSystem.current.currentSelectedGameObject;
 		selectObj.transform.Find("ChangeButton").gameObject.SetActive(true);
 	}
 	
@@ -203,7 +203,7 @@ public class DeckGenerator : MonoBehaviour {
 		player.inventory.Sort();
 		DeckGenerate();
 		InventoryGenerate();
-		foreach(Transform temp in changeArea.transform.Find("ChangeCardWrap").transform){
+		foreach(Transform temp in changeArea.transform.Find("ChangeCardWrap")){
 			Destroy(temp.gameObject);
 		}
 		changeArea.SetActive(false);

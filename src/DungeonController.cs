@@ -33,17 +33,16 @@ public class DungeonController : MonoBehaviour {
 		// The stage counts as won when its card is held in either the inventory or the deck.
 		bool invenCheck = player.inventory.Exists(x => x == SceneManagerScript.selectNumber);
 		bool deckCheck = player.deck.Exists(x => x == SceneManagerScript.selectNumber);
-		bool pff = false;
+		bool owned = false;
 		if (invenCheck || deckCheck) {
-			pff = true;
+			owned = true;
 		}
-		bool idCheck = false;
-		idCheck = player.clearID.Exists(x => x == SceneManagerScript.selectNumber);
+		bool idCheck = player.clearID.Exists(x => x == SceneManagerScript.selectNumber);
 
 
 		// The clear panel shows when the stage's card is owned but its ID is not yet in clearID.
 		// ClearTextFlag then records the clear.
-		if ((pff) && (!idCheck)) {
+		if ((owned) && (!idCheck)) {
 			clearPanel.SetActive(true);
 		}
 		

@@ -23,13 +23,13 @@ public class EndCardScript : MonoBehaviour {
 			rotateCount++;
 		}else{
 			GetComponent<Animator>().SetBool("End", true);
-			StartCoroutine(FuncCoroutine());
+			StartCoroutine(FadeOut());
 		}
 	}
 	
 	
 	
-	IEnumerator FuncCoroutine(){
+	IEnumerator FadeOut(){
 		float imageAlpha = 1.0f;
 
 		while(imageAlpha > 0.0f){

@@ -44,17 +44,17 @@ public class StageFlag : MonoBehaviour
         else
         {
             // BOSS needs both of the first two IDs held, so flagID must have at least two entries.
-            bool flag3 = player.inventory.Exists(x => x == flagID[0]);
-            if (!flag3)
+            bool haveFirst = player.inventory.Exists(x => x == flagID[0]);
+            if (!haveFirst)
             {
-                flag3 = player.deck.Exists(x => x == flagID[0]);
+                haveFirst = player.deck.Exists(x => x == flagID[0]);
             }
-            bool flag4 = player.inventory.Exists(x => x == flagID[1]);
-            if (!flag4)
+            bool haveSecond = player.inventory.Exists(x => x == flagID[1]);
+            if (!haveSecond)
             {
-                flag4 = player.deck.Exists(x => x == flagID[1]);
+                haveSecond = player.deck.Exists(x => x == flagID[1]);
             }
-            if (flag3 && flag4)
+            if (haveFirst && haveSecond)
             {
                 flag = true;
             }

@@ -64,7 +64,7 @@ public class ZukanGenerator : MonoBehaviour
         float card_max_num = cardDatabase.cards.Count;
         // Example: 7 of 40 owned gives 17.5, shown as "18 %". An empty database gives 0/0, which
         // is NaN.
-        float card_num = (float)syoji / card_max_num * 100;
-        perNumText.text = card_num.ToString("F0") + " %";
+        float perNum = syoji / card_max_num * 100;
+        perNumText.text = perNum.ToString("F0") + " %";
     }
 }

@@ -215,7 +215,7 @@ public class BattleTests : Game
 		Clean();
 	}
 
-	// Issue 5: the hidden card's rank (not its blackjack value, ace 11) stays lit as unknown.
+	// The hidden card's rank (not its blackjack value, ace 11) stays lit as unknown.
 	[Fact]
 	public void CountingShowsTheHiddenCardsRankAsUnknown()
 	{
